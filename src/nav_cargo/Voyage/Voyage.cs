@@ -314,7 +314,7 @@ namespace Torrimex.Navsuite.VoyageControl
     {
       if( _Leg != null )
       {
-        return _Leg.W2;
+        return (IRoutePoint)_Leg.W2;
       }
       else
       {

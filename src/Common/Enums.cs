@@ -1,0 +1,5 @@
+namespace Torrimex.Navsuite.Common
+{
+  public enum AtEndOfRoute { StopNavigation, ReleaseNavigation }
+  public enum TrackPointCause { Default, Started, Stopped }
+}

@@ -1,0 +1,4 @@
+namespace Torrimex.Navsuite.Geo
+{
+  public enum Curve { Ellipsoid }
+}

@@ -1,0 +1,7 @@
+namespace Torrimex.Navsuite.Geo
+{
+  public interface IPosition
+  {
+    GlobePoint Position { get; }
+  }
+}
