@@ -142,8 +142,10 @@ namespace Torrimex.Navsuite.Geo
     // Cross-track positive to starboard of a to b; along-track from a, growing past b
     public void TrackDistance(GlobePoint a, GlobePoint b, GlobePoint p, out Distance xtd, out Distance atd)
     {
-      double delta13 = Length(a, p).InNM * MetresPerNM / MeanRadius;
-      double theta = Course(a, p).InRad - Course(a, b).InRad;
+      double s13, course13, s12, course12;
+      Inverse(a, p, out s13, out course13);
+      Inverse(a, b, out s12, out course12);
+      double delta13 = s13 / MeanRadius, theta = course13 - course12;
       double deltaXt = Math.Asin(Math.Sin(delta13) * Math.Sin(theta));
       double deltaAt = Math.Acos(Math.Max(-1, Math.Min(1, Math.Cos(delta13) / Math.Cos(deltaXt))));
       xtd = Distance.NM(deltaXt * MeanRadius / MetresPerNM);
