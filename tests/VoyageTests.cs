@@ -264,6 +264,9 @@ namespace Torrimex.Navsuite.Tests
       Assert.Equal(TrackPointCause.Default, p.Cause);
       Assert.Equal(new[] { new object[] { TrackEventType.DisabledChanged, _Track.ID },
                            new object[] { TrackEventType.EnabledChanged, _Track.ID }, new object[] { p } }, _Published);
+      _Voyage.Track = null;
+      _Voyage.TrackRecordingEnabled = false;
+      Assert.Equal(new object[] { TrackEventType.DisabledChanged, Guid.Empty }, _Published[3]);
     }
 
     [Fact]

@@ -294,7 +294,7 @@ namespace Torrimex.Navsuite.VoyageControl
         _TrackRecordingEnabled = value;
 
         TrackEventType eventType = _TrackRecordingEnabled ? TrackEventType.EnabledChanged : TrackEventType.DisabledChanged;
-        EventMediatorFacade.Publish( new TrackEventArgs( eventType, _Track.ID, null ) );
+        EventMediatorFacade.Publish( new TrackEventArgs( eventType, _Track != null ? _Track.ID : Guid.Empty, null ) );
       }
     }
 
