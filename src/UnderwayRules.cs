@@ -1,7 +1,7 @@
 using System;
 using Torrimex.Navsuite.Geo;
 using Torrimex.Navsuite.EventMediator;
-using EventArgs = Torrimex.Navsuite.EventMediatorPublishableEvents.UnderwayEventArgs;
+using Torrimex.Navsuite.EventMediatorPublishableEvents;
 using System.Timers;
 
 namespace Torrimex.Navsuite.VoyageControl
@@ -82,7 +82,7 @@ namespace Torrimex.Navsuite.VoyageControl
     private void Signal()
     {
       _Underway = !_Underway;
-      EventMediatorFacade.Publish(new EventArgs(_ID, _Underway));
+      EventMediatorFacade.Publish(new UnderwayEventArgs(_ID, _Underway));
     }
 
   }
