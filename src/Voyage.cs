@@ -419,7 +419,7 @@ namespace Torrimex.Navsuite.VoyageControl
       IWayPoint wp = Waypoint( rp );
       if( wp != null )
       {
-        name = string.Format( "w{0}{1}{2}", index, ": ", wp.Name );
+        name = string.Format( "w{0}: {1}", index, wp.Name );
       }
       else
       {
@@ -605,11 +605,8 @@ namespace Torrimex.Navsuite.VoyageControl
           _ResetArrivalTimer.Start();
           if( followedNext )
           {
-            Distance temp1;
-            Distance temp2;
-
             // Prepare the leg for steering
-            Calc.TrackDistance( position, out temp1, out temp2 );
+            Calc.TrackDistance( position, out _, out _ );
 
             EventMediatorFacade.Publish( new VoyageStateEventArgs( VoyageState.RouteNavigationAtEnd, false ) );
           }
